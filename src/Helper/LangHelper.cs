@@ -19,23 +19,23 @@ namespace AI_Image_Enalrger_Win.Helper
                     break;
 
                 case 1:
-                    value = "發現新版本。是否需要升級Easy Screen OCR？";
+                    value = "發現新版本。是否需要升級AI Image Enlarger？";
                     break;
 
                 case 2:
-                    value = "新しいバージョン発見！Easy Screen OCRをバージョンアップしますか？";
+                    value = "新しいバージョン発見！AI Image Enlargerをバージョンアップしますか？";
                     break;
 
                 case 3:
-                    value = "새 버전을 찾으세요, Easy Screen OCR을 업데이트하시겠습니까?";
+                    value = "새 버전을 찾으세요, AI Image Enlarger를 업데이트하시겠습니까?";
 
                     break;
                 case 4:
-                    value = "Suchen Sie eine neue Version, möchten Sie Easy Screen OCR aktualisieren?";
+                    value = "Suchen Sie eine neue Version, möchten Sie AI Image Enlarger aktualisieren?";
 
                     break;
                   default:
-                    value = "Find new version, do you want to update Easy Screen OCR?";
+                    value = "Find new version, do you want to update AI Image Enlarger?";
 
                     break;
             }

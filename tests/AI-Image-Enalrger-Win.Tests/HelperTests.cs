@@ -30,5 +30,15 @@ namespace AI_Image_Enalrger_Win.Tests
             AppHelper.InitiateAccountStatus();
             Assert.Equal("plain-text", AppHelper.password);
         }
+
+        [Fact]
+        public void UpdatePromptNamesThisProgramAndFallsBackToEnglish()
+        {
+            for (int languageType = 0; languageType <= 4; languageType++)
+            {
+                Assert.Contains("AI Image Enlarger", LangHelper.FindNewVersion(languageType));
+            }
+            Assert.Equal(LangHelper.FindNewVersion(0), LangHelper.FindNewVersion(9));
+        }
     }
 }
