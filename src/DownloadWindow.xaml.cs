@@ -49,32 +49,57 @@ namespace AI_Image_Enalrger_Win
         {
             WebResponse response = null;
             WebRequest request = WebRequest.Create(http_url);
-            response = request.GetResponse();
-            if (response == null) return;
-            // The size endpoint's body is read as kilobytes: "250" gives a Maximum of 256000
-            // bytes.
-            var size = Convert.ToDouble(GetImageSize());
+            double size;
+            try
+            {
+                response = request.GetResponse();
+                if (response == null) return;
+                // The size endpoint's body is read as kilobytes: "250" gives a Maximum of 256000
+                // bytes.
+                size = Convert.ToDouble(GetImageSize());
+            }
+            catch (Exception ex)
+            {
+                // A failed request or a size that is not a number stops the download here.
+                response?.Close();
+                System.Windows.Forms.MessageBox.Show(ex.Message, "Error");
+                return;
+            }
             progressBar.Maximum = size * 1024; //size kb to b;
             panelProgressBar.Visibility = Visibility.Visible;
+            // Only one copy runs at a time; the button comes back when it ends.
+            downloadButton.IsEnabled = false;
             ThreadPool.QueueUserWorkItem(obj =>
             {
-                Stream stream_response = response.GetResponseStream();
-                Stream stream_save_file = new FileStream(save_url, FileMode.Create);
-                int bufferSize = 1024;
-                byte[] bytes = new byte[bufferSize];
-                long sumdownloadSize = 0;
-                int downloadSize = stream_response.Read(bytes, 0, bytes.Length);
-                // Read returning 0 marks the end of the stream; each chunk is at most 1024 bytes.
-                while (downloadSize > 0)
+                try
                 {
-                    stream_save_file.Write(bytes, 0, downloadSize);
-                    sumdownloadSize += downloadSize;
-                    // Posts the running byte total, in the same unit as Maximum.
-                    progressBar.Dispatcher.BeginInvoke(new ProgressBarSetter(SetProgressBar), sumdownloadSize);
-                    downloadSize = stream_response.Read(bytes, 0, bytes.Length);
+                    using (response)
+                    using (Stream stream_response = response.GetResponseStream())
+                    using (Stream stream_save_file = new FileStream(save_url, FileMode.Create))
+                    {
+                        int bufferSize = 1024;
+                        byte[] bytes = new byte[bufferSize];
+                        long sumdownloadSize = 0;
+                        int downloadSize = stream_response.Read(bytes, 0, bytes.Length);
+                        // Read returning 0 marks the end of the stream; each chunk is at most 1024 bytes.
+                        while (downloadSize > 0)
+                        {
+                            stream_save_file.Write(bytes, 0, downloadSize);
+                            sumdownloadSize += downloadSize;
+                            // Posts the running byte total, in the same unit as Maximum.
+                            progressBar.Dispatcher.BeginInvoke(new ProgressBarSetter(SetProgressBar), sumdownloadSize);
+                            downloadSize = stream_response.Read(bytes, 0, bytes.Length);
+                        }
+                    }
                 }
-                stream_response.Close();
-                stream_save_file.Close();
+                catch (Exception ex)
+                {
+                    System.Windows.Forms.MessageBox.Show(ex.Message, "Error");
+                }
+                finally
+                {
+                    downloadButton.Dispatcher.BeginInvoke(new Action(() => downloadButton.IsEnabled = true));
+                }
             }, null);
 
         }

@@ -28,6 +28,7 @@ namespace AI_Image_Enalrger_Win
         private static string taskId = String.Empty;
         private string alg = "cartoon";
         private string scaled = "4";
+        private string taskScaled = String.Empty;
 
         private string FileName = String.Empty;
         private string SplitFileName = String.Empty;
@@ -87,7 +88,7 @@ namespace AI_Image_Enalrger_Win
                 var result = await AppHelper.RunAsync_Login(AppHelper.username, AppHelper.password);
                 var error = result.GetValue("message").ToString();
                 var status = result.GetValue("status").ToString();
-                DataModel data = JsonConvert.DeserializeObject<DataModel>(result.GetValue("data").ToString());
+                DataModel data = JsonConvert.DeserializeObject<DataModel>(Convert.ToString(result.GetValue("data")));
                 // A success needs status 200 and a non-empty message. Any other result shows the
                 // message instead.
                 if (status == "200" && error != "")
@@ -245,6 +246,7 @@ namespace AI_Image_Enalrger_Win
             // position.
             bImage.StreamSource.Seek(0, SeekOrigin.Begin);
             bImage.StreamSource.Read(bResult, 0, bResult.Length);
+            bImage.StreamSource.Close();
 
             // Report we have loaded the image file
             int percentProgress = 5;
@@ -321,6 +323,7 @@ namespace AI_Image_Enalrger_Win
                                         // check after the loop and the download button both rely
                                         // on.
                                         taskId = newTaskId;
+                                        taskScaled = (string)formData["scaleRadio"];
                                         downloadStatus = true;
                                         // Fill the bar from the current value up to 100 in small
                                         // timed steps before leaving the polling loop.
@@ -465,13 +468,15 @@ namespace AI_Image_Enalrger_Win
         {
             if (filePath != null)
             {
-                // The file is opened for reading only, and only two bytes are consumed.
-                FileStream stream = new FileStream(filePath, FileMode.Open, FileAccess.Read);
-                BinaryReader reader = new BinaryReader(stream);
+                FileStream stream = null;
+                BinaryReader reader = null;
                 string fileClass = "";
                 byte buffer;
                 try
                 {
+                    // The file is opened for reading only, and only two bytes are consumed.
+                    stream = new FileStream(filePath, FileMode.Open, FileAccess.Read);
+                    reader = new BinaryReader(stream);
                     buffer = reader.ReadByte();
                     fileClass = buffer.ToString();
                     buffer = reader.ReadByte();
@@ -481,11 +486,11 @@ namespace AI_Image_Enalrger_Win
                 {
                     MessageBox.Show("There is some wrong with the image file, please check it again", "Information", MessageBoxButton.OK, MessageBoxImage.Asterisk);
                 }
-                reader.Close();
-                stream.Close();
+                reader?.Close();
+                stream?.Close();
                 // The first two bytes of the file are written as decimal numbers and joined, then
-                // compared with the two accepted signatures. If the read fails, fileClass stays
-                // empty and the file is rejected.
+                // compared with the two accepted signatures. If the open or read fails, fileClass
+                // stays empty and the file is rejected.
                 if (fileClass == "255216" || fileClass == "13780")
                 {
                     return true;
@@ -561,9 +566,9 @@ namespace AI_Image_Enalrger_Win
             if (!string.IsNullOrEmpty(taskId))
             {
                 string fileName = Path.GetFileNameWithoutExtension(FileName);
-                // The result name is built from the task id and the current scale selection. If
-                // the scale radio changes after the job, the name no longer matches the job.
-                string url = this.BaseUrl_Down + "results/" + taskId + "_" + scaled + "x.jpg";
+                // The result name is built from the task id and the scale that the job was sent
+                // with, whatever the scale radio shows now.
+                string url = this.BaseUrl_Down + "results/" + taskId + "_" + taskScaled + "x.jpg";
                 string query = this.BaseUrl + "query/" + taskId;
                 string ext = this.GetExtension();
                 // The saved file always gets the extension from GetExtension, whatever the format

@@ -63,21 +63,29 @@ namespace AI_Image_Enalrger_Win.Helper
         /// </summary>
         public static async void updateCount() 
         {
-            JObject result = await RunAsync();
-            string requestStatus = result.GetValue("status").ToString();
-            string requestMessage = result.GetValue("message").ToString();
-            DataModel dataModel = JsonConvert.DeserializeObject<DataModel>(result.GetValue("data").ToString());
-            Console.WriteLine("RefresheToken status is {0}", requestStatus);
-            if (requestStatus == "200" && requestMessage != "")
+            try
             {
-                SaveLeftDownloadCount(dataModel);
-                Console.WriteLine("Svae leftDownloadCount success");              
-                // Reloads the statics so imageLeftCounts picks up the count just saved.
-                InitiateAccountStatus();
+                JObject result = await RunAsync();
+                string requestStatus = result.GetValue("status").ToString();
+                string requestMessage = result.GetValue("message").ToString();
+                DataModel dataModel = JsonConvert.DeserializeObject<DataModel>(Convert.ToString(result.GetValue("data")));
+                Console.WriteLine("RefresheToken status is {0}", requestStatus);
+                if (requestStatus == "200" && requestMessage != "")
+                {
+                    SaveLeftDownloadCount(dataModel);
+                    Console.WriteLine("Svae leftDownloadCount success");              
+                    // Reloads the statics so imageLeftCounts picks up the count just saved.
+                    InitiateAccountStatus();
+                }
+                else
+                {
+                    MessageBox.Show(requestMessage, "Information", MessageBoxButton.OK, MessageBoxImage.Information);
+                }
             }
-            else
+            catch (Exception ex)
             {
-                MessageBox.Show(requestMessage, "Information", MessageBoxButton.OK, MessageBoxImage.Information);
+                // A failed request, such as a non-2xx status, shows its error instead of ending the program.
+                MessageBox.Show(ex.Message, "Information", MessageBoxButton.OK, MessageBoxImage.Information);
             }
             Console.WriteLine("Finish leftDownloadCount");
 
