@@ -81,7 +81,8 @@ namespace AI_Image_Enalrger_Win
                         byte[] bytes = new byte[bufferSize];
                         long sumdownloadSize = 0;
                         int downloadSize = stream_response.Read(bytes, 0, bytes.Length);
-                        // Read returning 0 marks the end of the stream; each chunk is at most 1024 bytes.
+                        // Read returning 0 marks the end of the stream; each chunk is at most 1024
+                        // bytes.
                         while (downloadSize > 0)
                         {
                             stream_save_file.Write(bytes, 0, downloadSize);

@@ -84,7 +84,8 @@ namespace AI_Image_Enalrger_Win.Helper
             }
             catch (Exception ex)
             {
-                // A failed request, such as a non-2xx status, shows its error instead of ending the program.
+                // A failed request, such as a non-2xx status, shows its error instead of ending the
+                // program.
                 MessageBox.Show(ex.Message, "Information", MessageBoxButton.OK, MessageBoxImage.Information);
             }
             Console.WriteLine("Finish leftDownloadCount");

@@ -52,7 +52,7 @@ namespace AI_Image_Enalrger_Win.Tests
 
             // LoginWindow reads data before it looks at status, so a refusal must parse too.
             JObject refused = await AppHelper.RunAsync_Login("demo", "wrong");
-            Assert.Null(JsonConvert.DeserializeObject<DataModel>(refused.GetValue("data").ToString()));
+            Assert.Null(JsonConvert.DeserializeObject<DataModel>(Convert.ToString(refused.GetValue("data"))));
             Assert.NotEqual("200", refused.GetValue("status").ToString());
             Assert.Equal("The password is wrong", refused.GetValue("message").ToString());
         }
