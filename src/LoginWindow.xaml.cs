@@ -45,12 +45,12 @@ namespace AI_Image_Enalrger_Win
 
             try
             {
-                var resultString = await AppHelper.RunAsync_Login(username, pass);
-                var message = resultString.GetValue("message").ToString();
-                var status = resultString.GetValue("status").ToString();
+                var result = await AppHelper.RunAsync_Login(username, pass);
+                var message = result.GetValue("message").ToString();
+                var status = result.GetValue("status").ToString();
                 // "data" is deserialized before status is checked. A missing or null "data" gives a
                 // null model; one that does not parse is reported by the catch below.
-                var dataModel = Newtonsoft.Json.JsonConvert.DeserializeObject<DataModel>(Convert.ToString(resultString.GetValue("data")));
+                var dataModel = Newtonsoft.Json.JsonConvert.DeserializeObject<DataModel>(Convert.ToString(result.GetValue("data")));
                 // Success needs status "200" and a non-empty message; otherwise the server's
                 // message is shown as it is.
                 if (status == "200" && message != "")

@@ -45,13 +45,13 @@ namespace AI_Image_Enalrger_Win
             InitializeComponent();
             this.WindowStartupLocation = WindowStartupLocation.CenterScreen;
             AppHelper.savePath = System.Environment.GetFolderPath(Environment.SpecialFolder.Desktop);
-            AppHelper.if8xChcked = false;
+            AppHelper.if8xChecked = false;
 
             Console.WriteLine("Start InitiateAccountStatus");
             AppHelper.InitiateAccountStatus();
 
             Console.WriteLine("Start RefresheTokenAsync");
-            if (AppHelper.loginStats)
+            if (AppHelper.loginStatus)
             {
                 // initialize all the basic info
                 btnLogin.Visibility = Visibility.Collapsed;
@@ -59,8 +59,8 @@ namespace AI_Image_Enalrger_Win
                 btnLogout.Visibility = Visibility.Visible;
                 // The account refresh runs on its own thread so the window can open without
                 // waiting for the login call.
-                Thread free_8x = new Thread(new ThreadStart(UpdateUserInformation));
-                free_8x.Start();
+                Thread userInformationThread = new Thread(new ThreadStart(UpdateUserInformation));
+                userInformationThread.Start();
             }
             backgroundWorker.DoWork += new DoWorkEventHandler(backgroundWorker_DoWork);
             backgroundWorker.RunWorkerCompleted += new RunWorkerCompletedEventHandler(backgroundWorker_RunWorkerCompleted);
@@ -161,7 +161,7 @@ namespace AI_Image_Enalrger_Win
                 submitButton.IsEnabled = false;
                 // Guests with no free images left are sent to pricing. The button and progress bar
                 // are restored before returning, because the worker never runs.
-                if (!AppHelper.loginStats) // since not login
+                if (!AppHelper.loginStatus) // since not login
                 {
                     // check how many images left
                     if (AppHelper.freeImageLeft < 1)
@@ -186,13 +186,13 @@ namespace AI_Image_Enalrger_Win
                         if (result == MessageBoxResult.OK)
                         {
                             // to let us increase the progressbar speed
-                            AppHelper.if8xChcked = true;
+                            AppHelper.if8xChecked = true;
                             Thread.Sleep(500);
                             backgroundWorker.RunWorkerAsync();
                         }
                         else // if cancelled then enable the button again
                         {
-                            AppHelper.if8xChcked = false;
+                            AppHelper.if8xChecked = false;
                             submitButton.IsEnabled = true;
                         }
                     }
@@ -276,17 +276,17 @@ namespace AI_Image_Enalrger_Win
                         percentProgress = 15;
                         backgroundWorker.ReportProgress(percentProgress);
                         // Response ask server job done
-                        StreamReader readerCartoon = new StreamReader(response.GetResponseStream());
+                        StreamReader readerUpload = new StreamReader(response.GetResponseStream());
                         // The body of a successful upload is taken whole as the task id. It is
                         // then used in the status path and the result file name.
-                        string newTaskId = readerCartoon.ReadToEnd();
+                        string newTaskId = readerUpload.ReadToEnd();
                         Console.WriteLine("taskID is: {0}", newTaskId);
                         string query_boundary = String.Empty;
                         // The default budget is 20 polls with an 8-second pause after each, so
                         // about 160 seconds before the task is given up as busy.
                         int q_times = 20; // only look 20 times
                         int p_times = 5; // report progress
-                        if (AppHelper.if8xChcked)
+                        if (AppHelper.if8xChecked)
                         {
                             // Both the 8x confirmation flag and an image side over 1200px are
                             // required before the longer schedule is used.
@@ -309,11 +309,11 @@ namespace AI_Image_Enalrger_Win
                             query_boundary = String.Format("----------{0:N}", Guid.NewGuid());
                             // Each status poll is a GET with no form data, so only the boundary is
                             // fresh each time.
-                            using (HttpWebResponse responStatus = FormUpload.MultipartFormPost(BaseUrl + "status/" + newTaskId, userAgent, null, "", "", "GET", "application/x-www-form-urlencoded", query_boundary))
+                            using (HttpWebResponse responseStatus = FormUpload.MultipartFormPost(BaseUrl + "status/" + newTaskId, userAgent, null, "", "", "GET", "application/x-www-form-urlencoded", query_boundary))
                             {
-                                if (responStatus.StatusCode == HttpStatusCode.OK)
+                                if (responseStatus.StatusCode == HttpStatusCode.OK)
                                 {
-                                    StreamReader readerStatus = new StreamReader(responStatus.GetResponseStream());
+                                    StreamReader readerStatus = new StreamReader(responseStatus.GetResponseStream());
                                     string result = readerStatus.ReadToEnd();
                                     Console.WriteLine("Times {0}, the return status {1}", i, result);
                                     // if get the success, stop progressing
@@ -371,7 +371,7 @@ namespace AI_Image_Enalrger_Win
             // persists across runs.
             if (this.downloadStatus)
             {
-                if (AppHelper.loginStats)
+                if (AppHelper.loginStatus)
                 {
                     AppHelper.updateCount();
                 }
@@ -444,7 +444,7 @@ namespace AI_Image_Enalrger_Win
             AppHelper.image_Height = height;
             // Signed-in users are limited by the dimension for their member type. Guests are
             // capped at 1200px on each side.
-            if (AppHelper.loginStats)
+            if (AppHelper.loginStatus)
             {
                 int imageDimension = AppHelper.ImageDimension(AppHelper.memberType);
                 if (width > imageDimension || height > imageDimension)
@@ -609,7 +609,7 @@ namespace AI_Image_Enalrger_Win
 
         private void BtnLogout_Click(object sender, RoutedEventArgs e)
         {
-            // Clear the stored account before reloading the status, so loginStats and memberType
+            // Clear the stored account before reloading the status, so loginStatus and memberType
             // go back to the guest values.
             AppHelper.ClearAccountInformation();
             AppHelper.InitiateAccountStatus();

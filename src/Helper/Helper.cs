@@ -19,7 +19,7 @@ namespace AI_Image_Enalrger_Win.Helper
         internal static string REQUEST_LOGIN_URL = getMainURL() + "api/User/Login";
         internal static string REQUEST_UPDATECOUNT_URL = getMainURL() + "api/User/UpdateDownloadCount";
         internal static string savePath { get; set; }
-        internal static bool loginStats { get; set; }
+        internal static bool loginStatus { get; set; }
         internal static string memberType { get; set; }
         internal static string createDate { get; set; }
         internal static string token { get; set; }
@@ -27,7 +27,7 @@ namespace AI_Image_Enalrger_Win.Helper
         internal static string password { get; set; }
         internal static int image_Width { get; set; }
         internal static int image_Height { get; set; }
-        internal static bool if8xChcked { get; set; }
+        internal static bool if8xChecked { get; set; }
         internal static string imageLeftCounts { get; set; }
         internal static int freeImageLeft { get; set; }
 
@@ -44,7 +44,7 @@ namespace AI_Image_Enalrger_Win.Helper
         /// </summary>
         public static void InitiateAccountStatus()
         {
-            loginStats = Properties.Settings.Default.status;
+            loginStatus = Properties.Settings.Default.status;
             memberType = Properties.Settings.Default.type;
             createDate = Properties.Settings.Default.createDate;
             token = Properties.Settings.Default.token;
@@ -54,7 +54,7 @@ namespace AI_Image_Enalrger_Win.Helper
             password = UnprotectPassword(Properties.Settings.Default.password);
             imageLeftCounts = Properties.Settings.Default.imagesLeft;
             freeImageLeft= Properties.Settings.Default.freeLeftCounts;
-            Console.WriteLine("loginStas is {0}, memberType is {1}, createDate is {2}, username is {3}", loginStats, memberType, createDate, username);
+            Console.WriteLine("loginStas is {0}, memberType is {1}, createDate is {2}, username is {3}", loginStatus, memberType, createDate, username);
         }
 
         /// <summary>

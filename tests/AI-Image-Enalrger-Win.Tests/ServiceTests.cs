@@ -43,7 +43,7 @@ namespace AI_Image_Enalrger_Win.Tests
             Assert.Equal("200", result.GetValue("status").ToString());
             AppHelper.SaveAccountInformation(JsonConvert.DeserializeObject<DataModel>(result.GetValue("data").ToString()), "demo", "demo-pass");
             AppHelper.InitiateAccountStatus();
-            Assert.True(AppHelper.loginStats);
+            Assert.True(AppHelper.loginStatus);
             Assert.Equal("demo", AppHelper.username);
             Assert.Equal("0", AppHelper.memberType);
             Assert.Equal("20", AppHelper.imageLeftCounts);
@@ -65,7 +65,7 @@ namespace AI_Image_Enalrger_Win.Tests
 
             AppHelper.ClearAccountInformation();
             AppHelper.InitiateAccountStatus();
-            Assert.False(AppHelper.loginStats);
+            Assert.False(AppHelper.loginStatus);
             Assert.Equal("", AppHelper.username);
             Assert.Equal("", AppHelper.memberType);
             Assert.Equal("", AppHelper.password);
