@@ -115,8 +115,7 @@ namespace AI_Image_Enalrger_Win
                 // Any status other than OK leaves result as the empty string.
                 if (resp.StatusCode == HttpStatusCode.OK)
                 {
-                    Stream s = resp.GetResponseStream();
-                    StreamReader sr = new StreamReader(s);
+                    StreamReader sr = new StreamReader(resp.GetResponseStream());
                     result = sr.ReadToEnd();
                 }
             }

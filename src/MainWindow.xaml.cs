@@ -70,8 +70,7 @@ namespace AI_Image_Enalrger_Win
 
             Console.WriteLine("Start Check Updater");
             CallBackDelegate callback = new CallBackDelegate(CallBack);
-            Thread myThread;
-            myThread = new Thread(UpdateApp);
+            Thread myThread = new Thread(UpdateApp);
             myThread.Start(callback);
             // An empty memberType is treated as no membership. Any positive value enables 8x.
             if (AppHelper.memberType != "" && Convert.ToInt32(AppHelper.memberType) > 0)
@@ -420,10 +419,9 @@ namespace AI_Image_Enalrger_Win
         {
             if (e.Data.GetDataPresent(DataFormats.FileDrop))
             {
-                var _file = (string[])e.Data.GetData(DataFormats.FileDrop);
+                var files = (string[])e.Data.GetData(DataFormats.FileDrop);
                 // Only the first dropped file is used.
-                string _fileName = _file[0];
-                showImage(_fileName);
+                showImage(files[0]);
             }
         }
         private static bool checkImageSize(string filePath, bool isImage)
@@ -514,8 +512,7 @@ namespace AI_Image_Enalrger_Win
             openDialog.Filter = "Images|*.jpg;*.png;*.PNG;*.jpeg;*.JPG";
             if (openDialog.ShowDialog(this) == false)
                 return;
-            string fileName = openDialog.FileName;
-            showImage(fileName);
+            showImage(openDialog.FileName);
         }
         private void showImage(string _fileName)
         {

@@ -89,22 +89,19 @@ namespace AI_Image_Enalrger_Win.Helper
                 MessageBox.Show(ex.Message, "Information", MessageBoxButton.OK, MessageBoxImage.Information);
             }
             Console.WriteLine("Finish leftDownloadCount");
-
-            return;
         }
 
         static async Task<JObject> RunAsync()
         {
             using (var client = new HttpClient())
             {
-                var url = REQUEST_UPDATECOUNT_URL;
                 // The body is empty, so only the bearer token identifies the account.
                 HttpContent strContent = new StringContent("");
                 strContent.Headers.ContentType = new MediaTypeHeaderValue("application/json");
                 // Reads the static token, so InitiateAccountStatus must run first.
                 client.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", token);
 
-                HttpResponseMessage response = await client.PostAsync(url, strContent);
+                HttpResponseMessage response = await client.PostAsync(REQUEST_UPDATECOUNT_URL, strContent);
                 // Throws on any non-2xx status, so an error body is never parsed.
                 response.EnsureSuccessStatusCode();
 
@@ -120,17 +117,16 @@ namespace AI_Image_Enalrger_Win.Helper
                 System.Net.ServicePointManager.SecurityProtocol = System.Net.SecurityProtocolType.Tls
                                                        | System.Net.SecurityProtocolType.Tls11
                                                        | System.Net.SecurityProtocolType.Tls12;
+                // The protocol setting above applies to the whole process, not only to this
+                // client.
 
-                    // The protocol setting above applies to the whole process, not only to this
-                    // client.
-                    var url = REQUEST_LOGIN_URL;
                 // Sent as JSON with userName and password fields under exactly these names.
                 User userModel = new User { userName = username, password = password };
                 var postData = JsonConvert.SerializeObject(userModel);
                 HttpContent strContent = new StringContent(postData);
                 strContent.Headers.ContentType = new MediaTypeHeaderValue("application/json");
 
-                HttpResponseMessage response = await client.PostAsync(url, strContent);
+                HttpResponseMessage response = await client.PostAsync(REQUEST_LOGIN_URL, strContent);
                 response.EnsureSuccessStatusCode();
 
                 return JObject.Parse(await response.Content.ReadAsStringAsync());
